@@ -60,7 +60,7 @@ public class NPCMovement : MonoBehaviour
     {
         float step = speed * Time.deltaTime;
         // Runs in FixedUpdate, so a zero time scale stops patrols as well.
+        movement = Vector3.MoveTowards(transform.position, waypoint[currentWaypointIndex].position, step) - transform.position;
         transform.position = Vector3.MoveTowards(transform.position, waypoint[currentWaypointIndex].position, step);
-        movement = Vector3.MoveTowards(transform.position, waypoint[currentWaypointIndex].position, step);
     }
 }

@@ -58,6 +58,17 @@ public class SampleSceneTests
     }
 
     [Fact]
+    public void GuardSpriteFacesAndAnimatesFromItsStep()
+    {
+        SpriteRenderer sprite = guard.GetComponent<SpriteRenderer>();
+        Play(170); // past the waypoint on the right, walking left
+        Assert.True(sprite.flipX);
+        Assert.True(guard.GetComponent<Animator>().GetBool("Input"));
+        Play(160);
+        Assert.False(sprite.flipX);
+    }
+
+    [Fact]
     public void GuardSpotsThePlayerInItsTriggerAndChasesWithoutCatching()
     {
         Play(27, "w");
