@@ -80,10 +80,12 @@ public static class SampleScene
     }
 
     private static string Place(GameObject gameObject) =>
-        $"{gameObject.transform.position.x:0.00},{gameObject.transform.position.y:0.00} flipX={gameObject.GetComponent<SpriteRenderer>()?.flipX}";
+        $"{gameObject.transform.position.x:0.00},{gameObject.transform.position.y:0.00},{gameObject.transform.position.z}";
+
+    private static bool Flipped(GameObject gameObject) => gameObject.GetComponent<SpriteRenderer>().flipX;
 
     public static string State() =>
-        $"player {Place(player)} | camera {Place(camera)} z={camera.transform.position.z} | guard {Place(guard)} scale={guard.transform.localScale.x} | " +
+        $"player {Place(player)} flipX={Flipped(player)} | camera {Place(camera)} | guard {Place(guard)} flipX={Flipped(guard)} scale={guard.transform.localScale.x} | " +
         $"{string.Join(" ", labels.Select(label => label.text))} | winner {winner.activeSelf} loser {loser.activeSelf} pause {pauseMenu.activeSelf} | timeScale {Time.timeScale}";
 }
 
