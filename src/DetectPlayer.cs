@@ -14,6 +14,8 @@ public class DetectPlayer : MonoBehaviour
     void Start()
     {
         moveScript = GetComponent<NPCMovement>();
+        // A restart reloads the scene with the lost game's time scale of 0.
+        Time.timeScale = 1f;
     }
 
     private void Update()

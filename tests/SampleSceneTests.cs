@@ -88,6 +88,8 @@ public class SampleSceneTests
         Play(1, "return");
         Assert.False(loser.activeSelf);
         Assert.Equal(new Vector3(0, 0, 0), player.transform.position);
+        Play(1);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
