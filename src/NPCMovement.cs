@@ -13,14 +13,14 @@ public class NPCMovement : MonoBehaviour
     public int currentWaypointIndex = 0;
     private bool facingRight = true;
     private Rigidbody NPC;
-    private SpriteRenderer playerSprite;
+    private SpriteRenderer sprite;
     private Animator animator;
 
     // Start is called before the first frame update
     void Start()
     {
         NPC = GetComponent<Rigidbody>();
-        playerSprite = GetComponent<SpriteRenderer>();
+        sprite = GetComponent<SpriteRenderer>();
         animator = GetComponent<Animator>();
     }
 

@@ -8,13 +8,13 @@ public class SpriteController : MonoBehaviour
 {
     private bool facingRight = true;
     private NPCMovement moveScript;
-    private SpriteRenderer playerSprite;
+    private SpriteRenderer sprite;
     private Animator animator;
 
     // Start is called before the first frame update
     void Start()
     {
-        playerSprite = GetComponent<SpriteRenderer>();
+        sprite = GetComponent<SpriteRenderer>();
         animator = GetComponent<Animator>();
         moveScript = GetComponent<NPCMovement>();
     }
@@ -27,12 +27,12 @@ public class SpriteController : MonoBehaviour
         if (facingRight && moveScript.movement.x < 0)
         {
             facingRight = false;
-            playerSprite.flipX = true;
+            sprite.flipX = true;
         }
         if (!facingRight && moveScript.movement.x > 0)
         {
             facingRight = true;
-            playerSprite.flipX = false;
+            sprite.flipX = false;
         }
 
         if (moveScript.movement.magnitude != 0)
